@@ -45,8 +45,11 @@ public class CameraController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Each frame a random sideways offset within 0.1 units around the start x; height and z stay.
+    /// </summary>
     private void CameraShake()
     {
-        
+        transform.position = new Vector3(thisVector3.x + Random.Range(-0.1f, 0.1f), transform.position.y, thisVector3.z);
     }
 }

@@ -29,6 +29,6 @@ public class EndZone : MonoBehaviour
 
     private void GameOver()
     {
-        
+        GameManager.instance.GameOver();
     }
 }

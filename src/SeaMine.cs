@@ -8,7 +8,7 @@ public class SeaMine : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        
+        gameManager = GameManager.instance;
     }
 
     // Update is called once per frame
@@ -18,12 +18,13 @@ public class SeaMine : MonoBehaviour
     }
 
     /// <summary>
-    /// This is the 3D trigger callback; contacts between 2D colliders do not call it.
+    /// The player touching the mine sets it off.
     /// </summary>
-    private void OnTriggerEnter(Collider other)
+    private void OnTriggerEnter2D(Collider2D other)
     {
         if(other.CompareTag("Player"))
         {
+            Explode();
         }
         else if(other.CompareTag("Spikes"))
         {
