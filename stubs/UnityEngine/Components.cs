@@ -65,7 +65,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public static Camera main => Host.objects.Where(o => !o.Dead && o.activeInHierarchy).Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c is not null);
+        public static Camera main => Host.objects.Where(o => o.Live).Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c is not null);
     }
 }
 

@@ -41,7 +41,7 @@ namespace UnityEngine
                 behaviour.Send("Start");
             }
             Each(behaviours, "FixedUpdate");
-            foreach (var body in objects.Where(o => !o.Dead && o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody2D>()).ToList())
+            foreach (var body in objects.Where(o => o.Live).Select(o => o.GetComponent<Rigidbody2D>()).ToList())
             {
                 body?.Step();
             }
@@ -56,9 +56,9 @@ namespace UnityEngine
                     call.owner.Send(call.method);
                 }
             }
-            foreach (var (due, target) in destroys.Where(d => d.due <= Time.time).ToList())
+            foreach (var (due, target) in destroys)
             {
-                target.killed = true;
+                target.killed |= due <= Time.time;
             }
             Purge();
             keys.Clear();
@@ -71,17 +71,18 @@ namespace UnityEngine
         public static void Touch(GameObject a, GameObject b)
         {
             Collider2D first = a.GetComponent<Collider2D>(), second = b.GetComponent<Collider2D>();
-            if (first is null || second is null || !first.enabled || !second.enabled || a.Dead || b.Dead || !a.activeInHierarchy || !b.activeInHierarchy)
+            if (first is not null && second is not null && first.enabled && second.enabled && a.Live && b.Live)
             {
-                return;
+                Enter(a, second);
+                Enter(b, first);
             }
-            foreach (var behaviour in a.components.OfType<MonoBehaviour>().ToList())
+
+            static void Enter(GameObject target, Collider2D other)
             {
-                behaviour.Send("OnTriggerEnter2D", second);
-            }
-            foreach (var behaviour in b.components.OfType<MonoBehaviour>().ToList())
-            {
-                behaviour.Send("OnTriggerEnter2D", first);
+                foreach (var behaviour in target.components.OfType<MonoBehaviour>().ToList())
+                {
+                    behaviour.Send("OnTriggerEnter2D", other);
+                }
             }
         }
 
@@ -108,7 +109,7 @@ namespace UnityEngine
             Purge();
         }
 
-        static bool Runs(MonoBehaviour behaviour) => behaviour.enabled && !behaviour.Dead && behaviour.gameObject.activeInHierarchy;
+        static bool Runs(MonoBehaviour behaviour) => behaviour.enabled && behaviour.gameObject.Live;
 
         static void Each(List<MonoBehaviour> behaviours, string message)
         {

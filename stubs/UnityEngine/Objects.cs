@@ -85,6 +85,7 @@ namespace UnityEngine
         public bool activeSelf { get; private set; } = true;
         public bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
         internal override bool Dead => killed || transform.parent is not null && transform.parent.Dead;
+        internal bool Live => !Dead && activeInHierarchy;
 
         public void SetActive(bool value) => activeSelf = value;
 
@@ -101,7 +102,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
-        public static GameObject Find(string name) => Host.objects.Find(o => o.name == name && !o.Dead && o.activeInHierarchy);
+        public static GameObject Find(string name) => Host.objects.Find(o => o.name == name && o.Live);
     }
 
     public class Component : Object
