@@ -3,7 +3,7 @@ using UnityEngine;
 public class CameraController : MonoBehaviour
 {
     [SerializeField] private Transform player;
-    private Vector3 thisVector3;
+    private Vector3 startPosition;
     [SerializeField]private float baseSpeed;
     private float highestpos;
     // Start is called before the first frame update
@@ -16,7 +16,7 @@ public class CameraController : MonoBehaviour
         }
 
         // Only x and z are kept from the start position; y is set every frame.
-        thisVector3 = transform.position;
+        startPosition = transform.position;
 
     }
 
@@ -34,14 +34,14 @@ public class CameraController : MonoBehaviour
         if(player.position.y < transform.position.y)
         {
 
-            transform.position = new Vector3(thisVector3.x, player.position.y, thisVector3.z);
+            transform.position = new Vector3(startPosition.x, player.position.y, startPosition.z);
 
         }
         else
         {
    
 
-            transform.position = new Vector3(thisVector3.x, transform.position.y - Time.deltaTime*baseSpeed, thisVector3.z);
+            transform.position = new Vector3(startPosition.x, transform.position.y - Time.deltaTime*baseSpeed, startPosition.z);
         }
     }
 
@@ -50,6 +50,6 @@ public class CameraController : MonoBehaviour
     /// </summary>
     private void CameraShake()
     {
-        transform.position = new Vector3(thisVector3.x + Random.Range(-0.1f, 0.1f), transform.position.y, thisVector3.z);
+        transform.position = new Vector3(startPosition.x + Random.Range(-0.1f, 0.1f), transform.position.y, startPosition.z);
     }
 }
