@@ -39,7 +39,7 @@ public class ObjectSpawner : MonoBehaviour
 
         float xPos = Random.Range(-horizontalRange/2, horizontalRange / 2);
 
-        GameObject go = Instantiate(objectToSpawn, new Vector2(xPos, yPos),Quaternion.identity);
+        Instantiate(objectToSpawn, new Vector2(xPos, yPos),Quaternion.identity);
 
         lastSpawnTime = Time.time;
     }
